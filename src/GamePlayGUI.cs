@@ -532,7 +532,7 @@ public void ShowGUI ()
 	{
 		// The fixed brake torque and the indicator lights are applied only while Brake is held,
 		// and both are cleared as soon as it is released.
-		PlayerScript.BrakeTorque = 1000f;
+		PlayerScript.BrakeTorque = 1000;
 		Indicators.SetActive(true);
 		GUI.DrawTexture(BrakeBtnRect, BrakeBtnOnTex);
 	}
