@@ -128,7 +128,7 @@ public class SelectionSceneScript : MonoBehaviour {
 			ShowLoadingScreen();
 			gameState = GameState.LOADING;
 			Handheld.Vibrate();
-			Application.LoadLevel(3);
+			Application.LoadLevel(1);
 		}
 		// The trophy sits near the lower-right corner: for a 300 px wide frame it is 30x30 at x =
 		// 243.
@@ -148,7 +148,7 @@ public class SelectionSceneScript : MonoBehaviour {
 				ShowLoadingScreen();
 				gameState = GameState.LOADING;
 				Handheld.Vibrate();
-				Application.LoadLevel(3);
+				Application.LoadLevel(2);
 			}
 			DrawTrophyTexture(2, new Rect(widthLevel2*0.81f, heightLevel2*0.75f, widthLevel2*0.1f, widthLevel2*0.1f));
 		}
