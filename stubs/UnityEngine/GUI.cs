@@ -155,10 +155,7 @@ namespace UnityEngine
 
 	public class RectOffset
 	{
-		public int left;
 		public int right;
-		public int top;
-		public int bottom;
 	}
 
 	public class GUISkin : Object { }
