@@ -30,9 +30,10 @@ public static class Program
 		Input.Clear();
 		PlayerPrefs.Open(prefsFile);
 		Scenes.Register();
-		if (Engine.IndexOf(sceneName) < 0)
+		int index = Engine.IndexOf(sceneName);
+		if (index < 0)
 			Console.WriteLine("no scene " + sceneName + ": starting at the first");
-		Engine.Load(Math.Max(0, Engine.IndexOf(sceneName)));
+		Engine.Load(Math.Max(0, index));
 	}
 
 	/// <summary>Runs one typed command; a wrong one prints one line saying so.</summary>

@@ -94,7 +94,8 @@ namespace UnityEngine
 			foreach (MonoBehaviour behaviour in Running().ToArray())
 				if (behaviour.started && behaviour.enabled && behaviour.gameObject.activeInHierarchy && !behaviour.destroyed)
 				{
-					GUI.Reset();
+					if (message == "OnGUI")
+						GUI.Reset();
 					Call(behaviour, message);
 				}
 		}
@@ -134,10 +135,11 @@ namespace UnityEngine
 
 		public static void LoadLevel(string name)
 		{
-			if (Engine.IndexOf(name) < 0)
+			int index = Engine.IndexOf(name);
+			if (index < 0)
 				Console.WriteLine("[scene] " + name + " is not in the build");
 			else
-				LoadLevel(Engine.IndexOf(name));
+				LoadLevel(index);
 		}
 
 		public static void OpenURL(string url) { Console.WriteLine("[phone] opens " + url); }

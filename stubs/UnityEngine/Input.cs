@@ -45,18 +45,16 @@ namespace UnityEngine
 		public static bool Move(int fingerId, Vector2 position) { return Change(fingerId, TouchPhase.Moved, position); }
 
 		/// <summary>A held finger lifts this frame; false where no such finger is down.</summary>
-		public static bool Release(int fingerId)
-		{
-			int i = fingers.FindIndex(t => t.fingerId == fingerId && t.phase != TouchPhase.Ended);
-			return i >= 0 && Change(fingerId, TouchPhase.Ended, fingers[i].position);
-		}
+		public static bool Release(int fingerId) { return Change(fingerId, TouchPhase.Ended, null); }
 
-		static bool Change(int fingerId, TouchPhase phase, Vector2 position)
+		/// <summary>The held finger's new phase, at the position given or where it is.</summary>
+		static bool Change(int fingerId, TouchPhase phase, Vector2? position)
 		{
 			int i = fingers.FindIndex(t => t.fingerId == fingerId && t.phase != TouchPhase.Ended);
 			if (i < 0)
 				return false;
-			fingers[i] = new Touch { fingerId = fingerId, phase = phase, position = position, deltaPosition = position - fingers[i].position };
+			Vector2 to = position ?? fingers[i].position;
+			fingers[i] = new Touch { fingerId = fingerId, phase = phase, position = to, deltaPosition = to - fingers[i].position };
 			return true;
 		}
 
