@@ -346,9 +346,9 @@ public void Update()
 
 	if(TimeRemaining <= 0)
 	{
-		// Pause is excluded so the clock running out behind the pause dialog does not switch it to
-		// the fail dialog. The resume then extends TimeDuration.
-		if(gameState != GameState.PAUSE)
+		// Pause and the controls screen are excluded so the clock running out behind them does not
+		// switch to the fail dialog. Resuming from either then extends TimeDuration.
+		if(gameState != GameState.PAUSE && gameState != GameState.SETTINGS)
 			{
 				if(gameState != GameState.LEVEL_COMPLETE)
 				{
@@ -853,7 +853,7 @@ public void ShowLevelCompleteDialog()
 	}
 
 	// The trophy is chosen by seconds left: 20 or more gives gold, 10–19 silver, and 5–9 bronze.
-	// Under 5 no trophy key is written.
+	// Under 5 no trophy key is written, and a better trophy already saved is kept.
 	if( TimeRemaining >= 20)
 	{
 		TrophyTex = Resources.Load("GoldTrophy") as Texture2D;
@@ -862,17 +862,19 @@ public void ShowLevelCompleteDialog()
 	else if(TimeRemaining >= 10 && TimeRemaining <= 20)
 	{
 		TrophyTex = Resources.Load("SilverTrophy") as Texture2D;
-		PlayerPrefs.SetString(Application.loadedLevel.ToString()+AppLevelData.LEVEL_TROPHY, "SMSilverTrophy");
+		if(PlayerPrefs.GetString(Application.loadedLevel.ToString()+AppLevelData.LEVEL_TROPHY, "none") != "SMGoldTrophy")
+			PlayerPrefs.SetString(Application.loadedLevel.ToString()+AppLevelData.LEVEL_TROPHY, "SMSilverTrophy");
 	}
 	else if(TimeRemaining >= 5 && TimeRemaining <= 10)
 	{
 		TrophyTex = Resources.Load("BronzeTrophy") as Texture2D;
-		PlayerPrefs.SetString(Application.loadedLevel.ToString()+AppLevelData.LEVEL_TROPHY, "SMBronzeTrophy");
+		if(PlayerPrefs.GetString(Application.loadedLevel.ToString()+AppLevelData.LEVEL_TROPHY, "none") != "SMGoldTrophy" && PlayerPrefs.GetString(Application.loadedLevel.ToString()+AppLevelData.LEVEL_TROPHY, "none") != "SMSilverTrophy")
+			PlayerPrefs.SetString(Application.loadedLevel.ToString()+AppLevelData.LEVEL_TROPHY, "SMBronzeTrophy");
 	}
 
-	// Unlocked levels are stored as the scene index plus one. These writes and Save happen on
-	// every GUI pass while the dialog is shown.
-	PlayerPrefs.SetInt(AppLevelData.UNLOCKED_LEVELS, Application.loadedLevel+1);
+	// Unlocked levels are stored as the scene index plus one, never lowering a count already
+	// saved. These writes and Save happen on every GUI pass while the dialog is shown.
+	PlayerPrefs.SetInt(AppLevelData.UNLOCKED_LEVELS, Mathf.Max(PlayerPrefs.GetInt(AppLevelData.UNLOCKED_LEVELS, 1), Application.loadedLevel+1));
 	PlayerPrefs.Save();
 
 	GUI.DrawTexture(TrophyRect.rect, TrophyTex);

@@ -168,8 +168,7 @@ public class MainSceneScript : MonoBehaviour
 					v /= totalTime;
 
 					// Together these clauses cover every value of v, so any move inside the strip
-					// disables level buttons until the touch begins again, stops, ends or is
-					// cancelled.
+					// disables level buttons until the next touch begins or this one is cancelled.
 					if ((v.x <= 200 && Mathf.Abs (v.y) < 200) || v.x >= 200 || Mathf.Abs(v.y) >=200)
 						EnableButtons = false;
 
@@ -182,9 +181,9 @@ public class MainSceneScript : MonoBehaviour
 				}
 			
 			} else if (touch.phase == TouchPhase.Stationary) {
-				EnableButtons = true;
+				// A drag that pauses keeps the buttons off: OnGUI handles the release after Update.
 			} else if (touch.phase == TouchPhase.Ended) {
-				EnableButtons = true;
+				// Left as the drag set it, so the release that OnGUI handles next starts no level.
 			} else if (touch.phase == TouchPhase.Canceled) {
 				EnableButtons = true;
 			}

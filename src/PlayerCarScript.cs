@@ -152,15 +152,19 @@ public class PlayerCarScript : MonoBehaviour {
             FrontLeftWheel.motorTorque = (EngineTorque / GearRatio [CurrentGear]) * yAxis;
 
             FrontRightWheel.motorTorque = (EngineTorque / GearRatio [CurrentGear]) * yAxis;
+        } else {
+            FrontLeftWheel.motorTorque = 0;
+
+            FrontRightWheel.motorTorque = 0;
         }
 
         RearLeftWheel.motorTorque = (EngineTorque / GearRatio [CurrentGear]) * yAxis;
 
         RearRightWheel.motorTorque = (EngineTorque / GearRatio [CurrentGear]) * yAxis;
 
-        FrontLeftWheel.steerAngle = 6 * xAxis;
+        FrontLeftWheel.steerAngle += 6 * xAxis;
             
-        FrontRightWheel.steerAngle = 6 * xAxis;
+        FrontRightWheel.steerAngle += 6 * xAxis;
      
 
         // Runs after torque is set, so any wheel spinning past maxRPM in either direction gets no

@@ -63,11 +63,10 @@ public class SelectionSceneScript : MonoBehaviour {
 		Level3BtnStyle.hover.background = (Resources.Load("SceneFrame3") as Texture2D);
 		Level3BtnStyle.active.background = (Resources.Load("SceneFrame3") as Texture2D);
 
-		// These writes run on every Start, so the trophies shown for levels 1 to 3 are always
-		// gold, bronze and silver, whatever was stored before.
-		PlayerPrefs.SetString( "1"+AppLevelData.LEVEL_TROPHY,"SMGoldTrophy");
-		PlayerPrefs.SetString( "2"+AppLevelData.LEVEL_TROPHY,"SMBronzeTrophy");
-		PlayerPrefs.SetString( "3"+AppLevelData.LEVEL_TROPHY,"SMSilverTrophy");
+		// These writes run on every Start and keep the trophy stored for levels 1 to 3, or none.
+		PlayerPrefs.SetString( "1"+AppLevelData.LEVEL_TROPHY,PlayerPrefs.GetString( "1"+AppLevelData.LEVEL_TROPHY,"none"));
+		PlayerPrefs.SetString( "2"+AppLevelData.LEVEL_TROPHY,PlayerPrefs.GetString( "2"+AppLevelData.LEVEL_TROPHY,"none"));
+		PlayerPrefs.SetString( "3"+AppLevelData.LEVEL_TROPHY,PlayerPrefs.GetString( "3"+AppLevelData.LEVEL_TROPHY,"none"));
 		
 		// Heights of the title, back button and frames scale with screen width, not height, so the
 		// width-to-height ratio of each stays fixed.

@@ -44,6 +44,9 @@ public class LevelTests : Play
 		Do(GearForward, Gear4WD, "wait 0.1");
 		Assert.Contains("[sound] GearSound\n[sound] PowerGearSound", Said().Replace("\r", ""));
 		Assert.Equal(-150 / 4.31f, Car.FrontLeftWheel.motorTorque, 2);
+		Do(Gear4WD, "wait 0.1");
+		Assert.Equal(0, Car.FrontLeftWheel.motorTorque);
+		Do(Gear4WD);
 		Do("up 1", Brake, "wait 0.1");
 		Assert.Equal(1000, Car.RearRightWheel.brakeTorque);
 		Assert.True(Object("Indicators").activeSelf);
@@ -145,6 +148,12 @@ public class LevelTests : Play
 		Assert.Equal("\" Time  04:58\"", Clock);
 		Assert.Empty(Drawn("Steering"));
 		Assert.Equal(-2, Car.xAxis, 3);
+
+		// The clock running out behind the controls screen leaves it open and is given back on return.
+		Do(Controls, "wait 300");
+		Assert.Empty(Drawn("LevelFailedBg"));
+		Do("tap 150 670", "wait 0.1");
+		Assert.Equal("\" Time  04:58\"", Clock);
 	}
 
 	[Fact]
@@ -161,6 +170,17 @@ public class LevelTests : Play
 		Assert.Contains("[scene] Scene3 loaded", Said());
 		Do(CloseHelp, "finish", "wait 1", Menu, "wait 1");
 		Assert.Contains("[scene] MainScene loaded", Said());
+
+		// Replaying a level for silver keeps its gold; finishing an earlier one keeps the levels unlocked.
+		Engine.Load(3);
+		Do(CloseHelp, "finish", "wait 1.2");
+		Engine.Load(3);
+		Do(CloseHelp, "wait 455", "finish", "wait 1.2");
+		Assert.Single(Drawn("SilverTrophy"));
+		Assert.Equal("SMGoldTrophy", PlayerPrefs.GetString("3" + AppLevelData.LEVEL_TROPHY, ""));
+		Engine.Load(1);
+		Do(CloseHelp, "finish", "wait 1.2");
+		Assert.Equal(4, PlayerPrefs.GetInt(AppLevelData.UNLOCKED_LEVELS, 0));
 	}
 
 	[Fact]

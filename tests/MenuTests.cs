@@ -68,6 +68,9 @@ public class MenuTests : Play
 
 		Do("down 0 900 350", "move 0 800 350", "up 0");
 		Assert.Equal(450, PlayerPrefs.GetFloat("ScrollPos", 0));
+		// A drag lifted over an open card, at once or after a pause, starts no level.
+		Do("down 0 300 350", "move 0 320 350", "up 0", "down 0 300 350", "move 0 280 350", "wait 0.1", "up 0");
+		Assert.DoesNotContain("loaded", Said());
 		Assert.Equal(448 - 450 + 30.7f, Drawn("Scene2Thumb")[0].rect.x, 1);
 		Do("tap 100 670");
 		Assert.Single(Drawn("Jeep"));
@@ -87,7 +90,13 @@ public class MenuTests : Play
 		Do("wait 1.1");
 		Said();
 		Assert.Equal(new Rect(64, 194.4f, 384, 294).ToString(), Drawn("SceneFrame1")[0].rect.ToString());
-		Assert.Single(Drawn("SMGoldTrophy"));
+		Assert.Empty(Drawn("SMGoldTrophy"));
+		// A trophy saved before the screen starts is the one shown.
+		PlayerPrefs.SetString("1" + AppLevelData.LEVEL_TROPHY, "SMSilverTrophy");
+		Engine.Load(Engine.IndexOf("SelectionScene"));
+		Do("wait 1.1");
+		Said();
+		Assert.Single(Drawn("SMSilverTrophy"));
 		Assert.Equal(2, Drawn("SceneFrameLocked").Length);
 		Do("tap 600 300");
 		Assert.DoesNotContain("loaded", Said());
