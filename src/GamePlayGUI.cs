@@ -854,6 +854,7 @@ public void ShowLevelCompleteDialog()
 
 	// The trophy is chosen by seconds left: 20 or more gives gold, 10–19 silver, and 5–9 bronze.
 	// Under 5 no trophy key is written, and a better trophy already saved is kept.
+	string savedTrophy = PlayerPrefs.GetString(Application.loadedLevel.ToString()+AppLevelData.LEVEL_TROPHY, "none");
 	if( TimeRemaining >= 20)
 	{
 		TrophyTex = Resources.Load("GoldTrophy") as Texture2D;
@@ -862,13 +863,13 @@ public void ShowLevelCompleteDialog()
 	else if(TimeRemaining >= 10 && TimeRemaining <= 20)
 	{
 		TrophyTex = Resources.Load("SilverTrophy") as Texture2D;
-		if(PlayerPrefs.GetString(Application.loadedLevel.ToString()+AppLevelData.LEVEL_TROPHY, "none") != "SMGoldTrophy")
+		if(savedTrophy != "SMGoldTrophy")
 			PlayerPrefs.SetString(Application.loadedLevel.ToString()+AppLevelData.LEVEL_TROPHY, "SMSilverTrophy");
 	}
 	else if(TimeRemaining >= 5 && TimeRemaining <= 10)
 	{
 		TrophyTex = Resources.Load("BronzeTrophy") as Texture2D;
-		if(PlayerPrefs.GetString(Application.loadedLevel.ToString()+AppLevelData.LEVEL_TROPHY, "none") != "SMGoldTrophy" && PlayerPrefs.GetString(Application.loadedLevel.ToString()+AppLevelData.LEVEL_TROPHY, "none") != "SMSilverTrophy")
+		if(savedTrophy != "SMGoldTrophy" && savedTrophy != "SMSilverTrophy")
 			PlayerPrefs.SetString(Application.loadedLevel.ToString()+AppLevelData.LEVEL_TROPHY, "SMBronzeTrophy");
 	}
 
