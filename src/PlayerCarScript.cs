@@ -118,7 +118,7 @@ public class PlayerCarScript : MonoBehaviour {
 			
 			if(audio.pitch>0.8f) {
 				
-				if(yAxis==0 || yAxis==0 || Input.GetAxis("Vertical")==0 || Input.GetAxis("Vertical")==0) {
+				if(yAxis==0 || Input.GetAxis("Vertical")==0) {
 						
 					audio.pitch = Mathf.Lerp(targetPitch, 0.8f, PitchDownTimer);
 
@@ -193,11 +193,11 @@ public class PlayerCarScript : MonoBehaviour {
 
         // Torques are signed and summed before Abs. Four wheels at 500 each use 2000 × 0.001 = 2
         // fuel per frame.
-        float Fconsumtion = FrontLeftWheel.motorTorque + FrontRightWheel.motorTorque + RearLeftWheel.motorTorque + RearRightWheel.motorTorque;
+        float fuelConsumption = FrontLeftWheel.motorTorque + FrontRightWheel.motorTorque + RearLeftWheel.motorTorque + RearRightWheel.motorTorque;
 		           
         if (Fuel > 0){
 
-		    Fuel = Fuel - Mathf.Abs(Fconsumtion) * 0.001f;	
+		    Fuel = Fuel - Mathf.Abs(fuelConsumption) * 0.001f;	
 
         }else{
 
