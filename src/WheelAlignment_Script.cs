@@ -29,7 +29,7 @@ public class WheelAlignment_Script : MonoBehaviour {
 		
 		transform.rotation = CorrespondingCollider.transform.rotation * Quaternion.Euler (RotationValue, CorrespondingCollider.steerAngle, 0); 
 		// rpm × 6 gives degrees per second (360 / 60).
-		RotationValue += CorrespondingCollider.rpm * (6) * Time.deltaTime;
+		RotationValue += CorrespondingCollider.rpm * 6 * Time.deltaTime;
 		
 		//Skidmarks handling
 		WheelHit CorrespondingGroundHit = new WheelHit();
