@@ -31,7 +31,7 @@ public class MainSceneScript : MonoBehaviour
 	private Rect TRateRect;
 	private Rect TInfoRect;
 	private LTRect TitleRect;
-	private LTRect PLayRect;
+	private LTRect PlayRect;
 	private LTRect RateRect;
 	private LTRect InfoRect;
 	private LTRect ExitRect;
@@ -248,7 +248,7 @@ public class MainSceneScript : MonoBehaviour
 		TitleRect = new LTRect (w * 0.001f, h * 0.001f, w * 0.398f, w * 0.2f);
 		// Play, Rate, Info and Exit start off screen (right, left, left and above) and slide in
 		// once ShowGUI starts their tweens.
-		PLayRect = new LTRect (w, h * 0.670f, w * 0.62f, w * 0.19f);
+		PlayRect = new LTRect (w, h * 0.670f, w * 0.62f, w * 0.19f);
 		RateRect = new LTRect (-w * 0.6f, h * 0.670f, w * 0.6f, w * 0.11f);
 		InfoRect = new LTRect (-w * 0.51f, h * 0.52f, w * 0.51f, w * 0.11f);
 		ExitRect = new LTRect (w * 0.9f, -w * 0.044f, w * 0.1f, w * 0.044f);
@@ -374,7 +374,7 @@ public class MainSceneScript : MonoBehaviour
 
 			// Only x (or y for Exit) changes; each target keeps the other coordinate from the
 			// rect's start position.
-			LeanTween.move (PLayRect, new Vector2 (w * 0.42f, PLayRect.rect.y), 1.0f, new object[] { "ease", LeanTweenType.easeOutQuad });
+			LeanTween.move (PlayRect, new Vector2 (w * 0.42f, PlayRect.rect.y), 1.0f, new object[] { "ease", LeanTweenType.easeOutQuad });
 			LeanTween.move (RateRect, new Vector2 (0, RateRect.rect.y), 1.0f, new object[] { "ease", LeanTweenType.easeOutQuad });
 			LeanTween.move (InfoRect, new Vector2 (0, h * 0.82f), 1.0f, new object[] { "ease", LeanTweenType.easeOutQuad });
 			LeanTween.move (ExitRect, new Vector2 (ExitRect.rect.x, 0), 1.0f, new object[] { "ease", LeanTweenType.easeOutQuad });
@@ -391,7 +391,7 @@ public class MainSceneScript : MonoBehaviour
 
 		// Drawn for its hover and active look only; clicks are handled by the transparent rect
 		// above.
-		if (GUI.Button (PLayRect.rect, string.Empty, PlayBtnGUIStyle)) {
+		if (GUI.Button (PlayRect.rect, string.Empty, PlayBtnGUIStyle)) {
 			
 		}
 
