@@ -616,7 +616,7 @@ public void ShowGUI ()
 	CustomGUI.normal.textColor = Color.white;
 	GUI.Label(new Rect(0, h*0.01f, w*0.15f, w*0.035f), " Time  " + AppLevelData.FormatTime(TimeRemaining), CustomGUI);
 
-	DrawFuelGuage();
+	DrawFuelGauge();
 
 	if(isSteeringControl)
 	{
@@ -649,7 +649,7 @@ public void EmitSmoke (bool accelerate)
 	}
 }
 
-public void DrawFuelGuage()
+public void DrawFuelGauge()
 {
 	GUI.DrawTexture(new Rect(w*0.009f, h*0.07f, w*0.024f, w*0.03f), FuelBoothTex);
 	GUI.DrawTexture(new Rect(w*0.04f, h*0.115f, w*0.078f, w*0.003f), FuelBarOffTex);
@@ -727,21 +727,21 @@ public void StartAnimation(DialogsAnim dlg)
 			break;
 
 		case DialogsAnim.PD_RESUME:
-			LeanTween.move(PDTitleRect, new Vector2(w, PDTitleRect.rect.y), 0.5f);
+			LeanTween.move(PDTitleRect, new Vector2(w, PDTitleRect.rect.y), AnimTime);
 			LeanTween.move(PDResumeRect, new Vector2(-(w*0.715f), PDResumeRect.rect.y), AnimTime).setDelay(0.1f);
 			LeanTween.move(PDRestartRect, new Vector2(w, PDRestartRect.rect.y), AnimTime).setDelay(0.2f);
 			LeanTween.move(PDMenuRect, new Vector2(-(w*0.715f), PDMenuRect.rect.y), AnimTime).setDelay(0.3f).setOnComplete((object state) => EndAnimation((string)state)).setOnCompleteParam("RESUME");
 			break;
 
 		case DialogsAnim.PD_RESTART:
-			LeanTween.move(PDTitleRect, new Vector2(w, PDTitleRect.rect.y), 0.5f);
+			LeanTween.move(PDTitleRect, new Vector2(w, PDTitleRect.rect.y), AnimTime);
 			LeanTween.move(PDResumeRect, new Vector2(-(w*0.715f), PDResumeRect.rect.y), AnimTime).setDelay(0.1f);
 			LeanTween.move(PDRestartRect, new Vector2(w, PDRestartRect.rect.y), AnimTime).setDelay(0.2f);
 			LeanTween.move(PDMenuRect, new Vector2(-(w*0.715f), PDMenuRect.rect.y), AnimTime).setDelay(0.3f).setOnComplete((object state) => EndAnimation((string)state)).setOnCompleteParam("RESTART");
 			break;
 
 		case DialogsAnim.PD_MENU:
-			LeanTween.move(PDTitleRect, new Vector2(w, PDTitleRect.rect.y), 0.5f);
+			LeanTween.move(PDTitleRect, new Vector2(w, PDTitleRect.rect.y), AnimTime);
 			LeanTween.move(PDResumeRect, new Vector2(-(w*0.715f), PDResumeRect.rect.y), AnimTime).setDelay(0.1f);
 			LeanTween.move(PDRestartRect, new Vector2(w, PDRestartRect.rect.y), AnimTime).setDelay(0.2f);
 			LeanTween.move(PDMenuRect, new Vector2(-(w*0.715f), PDMenuRect.rect.y), AnimTime).setDelay(0.3f).setOnComplete((object state) => EndAnimation((string)state)).setOnCompleteParam("MENU");
@@ -760,7 +760,7 @@ public void StartAnimation(DialogsAnim dlg)
 
 		case DialogsAnim.LCD_RESTART:
 			LeanTween.alpha(TrophyRect, 0, 0.5f);
-			LeanTween.move(PDTitleRect, new Vector2(w, PDTitleRect.rect.y), 0.5f).setDelay(0.1f);
+			LeanTween.move(PDTitleRect, new Vector2(w, PDTitleRect.rect.y), AnimTime).setDelay(0.1f);
 			LeanTween.move(PDResumeRect, new Vector2(-(w*0.715f), PDResumeRect.rect.y), AnimTime).setDelay(0.2f);
 			LeanTween.move(PDRestartRect, new Vector2(w, PDRestartRect.rect.y), AnimTime).setDelay(0.3f);
 			LeanTween.move(PDMenuRect, new Vector2(-(w*0.715f), PDMenuRect.rect.y), AnimTime).setDelay(0.4f).setOnComplete((object state) => EndAnimation((string)state)).setOnCompleteParam("RESTART");
@@ -768,7 +768,7 @@ public void StartAnimation(DialogsAnim dlg)
 
 		case DialogsAnim.LCD_MENU:
 			LeanTween.alpha(TrophyRect, 0, 0.5f);
-			LeanTween.move(PDTitleRect, new Vector2(w, PDTitleRect.rect.y), 0.5f).setDelay(0.1f);
+			LeanTween.move(PDTitleRect, new Vector2(w, PDTitleRect.rect.y), AnimTime).setDelay(0.1f);
 			LeanTween.move(PDResumeRect, new Vector2(-(w*0.715f), PDResumeRect.rect.y), AnimTime).setDelay(0.2f);
 			LeanTween.move(PDRestartRect, new Vector2(w, PDRestartRect.rect.y), AnimTime).setDelay(0.3f);
 			LeanTween.move(PDMenuRect, new Vector2(-(w*0.715f), PDMenuRect.rect.y), AnimTime).setDelay(0.4f).setOnComplete((object state) => EndAnimation((string)state)).setOnCompleteParam("MENU");
